@@ -32,6 +32,9 @@ namespace ListFileHtml5 {
 
 		// html作成
 		public int SaveFileList(string path, int no) {
+			// フォルダでなければ作成しない
+			if (!Directory.Exists(path)) { return -1; }
+
 			// 対象パス名の編集
 			if (DriveNameDisable) {
 				targetPathHtml = GetTargetPath(path);
@@ -127,7 +130,12 @@ namespace ListFileHtml5 {
 
 			// サブフォルダを再帰的にたどる
 			foreach (string sub in Directory.GetDirectories(path)) {
-				GetFileList(sub);
+				try {
+					GetFileList(sub);
+				}
+				catch (UnauthorizedAccessException) {
+					// アクセス権が無いサブフォルダはスキップして、次のフォルダへ進む
+				}
 			}
 		}
 

@@ -49,7 +49,8 @@ namespace ListFileHtml5 {
 			fileList.FileMakeIconExe = Properties.Settings.Default.IconMaker;
 
 			// ファイル作成
-			string[] folders = (string[])e.Data.GetData(DataFormats.FileDrop);
+			string[] folders = e.Data.GetData(DataFormats.FileDrop) as string[];
+			if (folders == null) { return; }
 			int no = 1;
 			foreach (string folder in folders) {
 				fileList.SaveFileList(folder, no++);

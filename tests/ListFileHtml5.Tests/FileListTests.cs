@@ -84,6 +84,16 @@ namespace ListFileHtml5.Tests {
 		}
 
 		[Fact]
+		public void Listing_SkipsAFileGivenAsAFolder() {
+			string one = MakeFolder("one");
+
+			Save(NewFileList(), Path.Combine(one, "a.txt"), one);
+
+			Assert.False(File.Exists(Output("Files0001.html")));
+			Assert.Contains(one + "<br>", Page(2));
+		}
+
+		[Fact]
 		public void FilePattern_ListsOnlyMatchingFilesInSubfolders() {
 			string one = MakeFolder("one");
 			FileList fileList = NewFileList();
