@@ -109,17 +109,17 @@ namespace ListFileHtml5 {
 				foreach (string filePath in Directory.GetFiles(path, pattern)) {
 		            string fileName = Path.GetFileName(filePath);
 
-					string targetPath = Path.Combine(this.targetPath, fileName);      // アイコンファイル作成
-					string targetPathHtml = Path.Combine(this.targetPathHtml, fileName);
+					string targetFile = Path.Combine(targetPath, fileName);      // アイコンファイル作成
+					string targetFileHtml = Path.Combine(targetPathHtml, fileName);
 
 					// ファイル名の出力
-					streamWriter.Write("<a href=\"" + WebUtility.HtmlEncode(targetPathHtml) + "\">");
+					streamWriter.Write("<a href=\"" + WebUtility.HtmlEncode(targetFileHtml) + "\">");
 
 					// アイコンファイル作成
 					if (iconUse) {
 						string pngName = fileName + ".png";
 						string pngPath = Path.Combine(desktopPath + @"\" + bmpDirectory, pngName); // アイコンファイル作成
-						SaveIconfile(targetPath, pngPath);
+						SaveIconfile(targetFile, pngPath);
 						streamWriter.Write("<img src=\"./" + WebUtility.HtmlEncode(bmpDirectory + @"/" + pngName) + "\">");
 					}
 					
