@@ -15,7 +15,7 @@ namespace ListFileHtml5 {
 
 		private string[] filePatternList; // ファイル抽出条件の配列
 		private string fileMakeIconExe;	  // アイコン画像変換用ツールフルパス
-		private string bmpDirectory;      // アイコン一時保存フォルダ
+		private string iconDirectory;     // アイコン一時保存フォルダ
 		private string desktopPath;       // デスクトップのフルパス名
 		private bool iconUse;             // アイコン使用フラグ
 
@@ -53,8 +53,8 @@ namespace ListFileHtml5 {
 				Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileMakeIconExe);
     		if (File.Exists(fileMakeIconExe)) {
 				this.iconUse = true;
-    			bmpDirectory = "Files" + no.ToString("D4");
-		    	Directory.CreateDirectory(desktopPath + @"\" + bmpDirectory);
+    			iconDirectory = "Files" + no.ToString("D4");
+		    	Directory.CreateDirectory(desktopPath + @"\" + iconDirectory);
 			}
 			else {
 				this.iconUse = false;
@@ -118,9 +118,9 @@ namespace ListFileHtml5 {
 					// アイコンファイル作成
 					if (iconUse) {
 						string pngName = fileName + ".png";
-						string pngPath = Path.Combine(desktopPath + @"\" + bmpDirectory, pngName); // アイコンファイル作成
+						string pngPath = Path.Combine(desktopPath + @"\" + iconDirectory, pngName); // アイコンファイル作成
 						SaveIconfile(targetFile, pngPath);
-						streamWriter.Write("<img src=\"./" + WebUtility.HtmlEncode(bmpDirectory + @"/" + pngName) + "\">");
+						streamWriter.Write("<img src=\"./" + WebUtility.HtmlEncode(iconDirectory + @"/" + pngName) + "\">");
 					}
 					
 					streamWriter.Write(WebUtility.HtmlEncode(fileName)); // ファイル名を出力する
@@ -155,9 +155,9 @@ namespace ListFileHtml5 {
 		}
 
 		// アイコン画像ファイル作成
-		private bool SaveIconfile(string fileName, string fileBmp) {
+		private bool SaveIconfile(string fileName, string filePng) {
 			// ファイル名、出力ファイル名を渡して実行
-			Process.Start(fileMakeIconExe, "\"" + fileName + "\" \"" + fileBmp + "\"").WaitForExit();
+			Process.Start(fileMakeIconExe, "\"" + fileName + "\" \"" + filePng + "\"").WaitForExit();
 
 			return true;
 		}
